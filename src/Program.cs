@@ -10,7 +10,7 @@ namespace EdgeRouterVpnReset
         {
             try
             {
-                using (var client = new SshClient("172.28.5.1", "ubnt", "YOUR_PASSWORD"))
+                using (var client = new SshClient(args.Length > 0 ? args[0] : "172.28.5.1", "ubnt", "YOUR_PASSWORD"))
                 {
                     // Applies to establishing the connection; Connect throws if the router does
                     // not answer within three seconds, which the catch below prints.
