@@ -5,8 +5,11 @@ dotnet build src -nologo -v q || exit 1
 stubs/router.py 2>/dev/null &
 router=$!
 trap 'kill $router' EXIT
-for i in $(seq 50); do (: </dev/tcp/127.0.0.1/22) 2>/dev/null && break; sleep 0.2; done
-kill -0 $router 2>/dev/null && (: </dev/tcp/127.0.0.1/22) 2>/dev/null || { echo "stand-in did not start"; exit 1; }
+tries=0
+until (: </dev/tcp/127.0.0.1/22) 2>/dev/null; do
+    kill -0 $router 2>/dev/null && [ $((tries += 1)) -le 50 ] || { echo "stand-in did not start"; exit 1; }
+    sleep 0.2
+done
 passed=0 failed=0
 check() { # name, host, pattern of the lines to keep, the lines expected
     got=$(script -qec "dotnet run --project src --no-build -- $2" /dev/null <<< x | tr -d '\r' | grep -oE "$3")
